@@ -18,8 +18,8 @@ namespace Allabex.DWH2.Addin
 			bool? isChangeDate, Int32 selectedPeriod, SerializableDictionary<int, string> selectList,
 			SerializableDictionary<int, string> selectListOrder)
 		{
-			foreach (var dataSoucre in PlatformAddinManager.GetDataSourcesForAssembly(GetType().Assembly))
-				BusinessPeriodModel.ChangeBusinessPeriod(dataSoucre, beginDate, endDate, currentDate, isChangeDate, selectedPeriod,
+			foreach (var dataSource in PlatformAddinManager.GetDataSourcesForAssembly(GetType().Assembly))
+				BusinessPeriodModel.ChangeBusinessPeriod(dataSource, beginDate, endDate, currentDate, isChangeDate, selectedPeriod,
 					selectList, selectListOrder);
 
 			return true;
