@@ -77,7 +77,7 @@ namespace Allabex.DWH2.Addin
 			try
 			{
 				var path =
-					System.Reflection.Assembly.GetExecutingAssembly().Location.Replace("Allabex.DWH2.Addin.dll", "Allabex.DWH2.exe");
+					Assembly.GetExecutingAssembly().Location.Replace("Allabex.DWH2.Addin.dll", "Allabex.DWH2.exe");
 				var currentUser = Registry.CurrentUser.CreateSubKey(@"Software\AllaBex\RenvaRel");
 				currentUser.SetValue("Path", path);
 			}
